@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Tools.GameLauncher;
@@ -73,7 +74,7 @@ namespace Launcher.Tests
             var dataStruct = new COPYDATASTRUCT
             {
                 dwData = new IntPtr(2),
-                cbData = messageJson.Length + 1,
+                cbData = Encoding.Default.GetByteCount(messageJson) + 1,
                 lpData = Marshal.StringToHGlobalAnsi(messageJson)
             };
             IntPtr copyDataStruct = Marshal.AllocCoTaskMem(Marshal.SizeOf(dataStruct));

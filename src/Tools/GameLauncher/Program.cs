@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using static Tools.GameLauncher.NativeMethods;
@@ -74,7 +75,7 @@ namespace Tools.GameLauncher
             var dataStruct = new COPYDATASTRUCT
             {
                 dwData = new IntPtr(2),
-                cbData = messageJson.Length + 1,
+                cbData = Encoding.Default.GetByteCount(messageJson) + 1,
                 lpData = Marshal.StringToHGlobalAnsi(messageJson)
             };
             IntPtr copyDataStruct = Marshal.AllocCoTaskMem(Marshal.SizeOf(dataStruct));
