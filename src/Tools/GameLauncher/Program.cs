@@ -29,11 +29,11 @@ namespace Tools.GameLauncher
             // both resource string tables.
             if (CultureInfo.CurrentCulture.Name.StartsWith("zh"))
             {
-                CultureInfo en_name = CultureInfo.GetCultureInfo("fr-FR");
-                Thread.CurrentThread.CurrentUICulture = en_name;
-                Thread.CurrentThread.CurrentCulture = en_name;
-                strings.Culture = en_name;
-                ManifestReaderStrings.Culture = en_name;
+                CultureInfo frenchCulture = CultureInfo.GetCultureInfo("fr-FR");
+                Thread.CurrentThread.CurrentUICulture = frenchCulture;
+                Thread.CurrentThread.CurrentCulture = frenchCulture;
+                strings.Culture = frenchCulture;
+                ManifestReaderStrings.Culture = frenchCulture;
             }
             if (!Debugger.IsAttached)
             {
