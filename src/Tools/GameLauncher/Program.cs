@@ -49,9 +49,9 @@ namespace Tools.GameLauncher
             Tools.PatchLibrary.Library.Settings.SettingsOverrider.XmlDeserializeFromString<Tools.PatchLibrary.Library.Settings.SettingsOverrider>(File.ReadAllText("settings.config")).Apply();
             // Name includes the product name, so each configured product gets its own
             // single-instance lock.
-            string mutextName = "RenriVel_Patcher_Mutex_Name_" + Tools.PatchLibrary.Library.Settings.SettingsManager.ProductName;
-            Mutex = new Mutex(initiallyOwned: true, mutextName);
-            GlobalMutex = new Mutex(initiallyOwned: true, "Global\\" + mutextName);
+            string mutexName = "RenriVel_Patcher_Mutex_Name_" + Tools.PatchLibrary.Library.Settings.SettingsManager.ProductName;
+            Mutex = new Mutex(initiallyOwned: true, mutexName);
+            GlobalMutex = new Mutex(initiallyOwned: true, "Global\\" + mutexName);
             var detector = new DeepLinkArgumentDetector(Environment.GetCommandLineArgs());
             string deepLinkUrl = detector.GetDeepLinkArgument();
             // Both mutexes were requested as initially owned, so this zero-timeout wait succeeds
