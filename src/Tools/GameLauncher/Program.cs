@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Tools.PatchLibrary.Library.Settings;
 using static Tools.GameLauncher.NativeMethods;
 using static Tools.GameLauncher.NativeTools;
 using strings = Launcher.Common.strings;
@@ -46,10 +47,10 @@ namespace Tools.GameLauncher
                 MessageBox.Show("Configuration file not found, please reinstall", "RenriVel");
                 return;
             }
-            Tools.PatchLibrary.Library.Settings.SettingsOverrider.XmlDeserializeFromString<Tools.PatchLibrary.Library.Settings.SettingsOverrider>(File.ReadAllText("settings.config")).Apply();
+            SettingsOverrider.XmlDeserializeFromString<SettingsOverrider>(File.ReadAllText("settings.config")).Apply();
             // Name includes the product name, so each configured product gets its own
             // single-instance lock.
-            string mutexName = "RenriVel_Patcher_Mutex_Name_" + Tools.PatchLibrary.Library.Settings.SettingsManager.ProductName;
+            string mutexName = "RenriVel_Patcher_Mutex_Name_" + SettingsManager.ProductName;
             Mutex = new Mutex(initiallyOwned: true, mutexName);
             GlobalMutex = new Mutex(initiallyOwned: true, "Global\\" + mutexName);
             var detector = new DeepLinkArgumentDetector(Environment.GetCommandLineArgs());
@@ -68,7 +69,7 @@ namespace Tools.GameLauncher
             }
             var message = new NotifyMessage
             {
-                Product = Tools.PatchLibrary.Library.Settings.SettingsManager.ProductName,
+                Product = SettingsManager.ProductName,
                 DeepLinkArgument = deepLinkUrl
             };
             string messageJson = message.Serialize();
